@@ -39,19 +39,16 @@ namespace Common
                 // Loading runs only on the first call, since the static constructor sets the flag
                 // and loading clears it.
                 if (IsInit) AddLanguageList();
-                // The fallback language is forced into the in-memory settings on every call,
-                // overriding any configured value.
-                ConfigurationManager.AppSettings[Resources.Language] = Resources.lang__zh_cn;
                 // An unknown selected language falls back to the default table; a key missing
                 // there throws and yields an empty string.
                 if (!We.ContainsKey(PublicConfig.Language))
                 {
-                    return We[ConfigurationManager.AppSettings[Resources.Language]][Key].Replace(Resources.Backslash_n, Environment.NewLine);
+                    return We[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
                 }
                 // A key absent from the selected language falls through to the fallback table
                 // rather than returning empty.
                 if (We[PublicConfig.Language].ContainsKey(Key)) return We[PublicConfig.Language][Key].Replace(Resources.Backslash_n, Environment.NewLine);
-                return We[ConfigurationManager.AppSettings[Resources.Language]][Key].Replace(Resources.Backslash_n, Environment.NewLine);
+                return We[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
             }
             catch
             {

@@ -1,0 +1,9 @@
+namespace Mode
+{
+  /// <summary>
+  /// An entry of PublicVar.ADList.
+  /// </summary>
+  public class Ad
+  {
+  }
+}
