@@ -116,7 +116,7 @@ namespace Common.ffmpeg
                         mc2 = Regex.Matches(strError.ToLower(), "time=([0-9:.]*) bitrate");
                         if (mc2.Count > 0)
                         {
-                            n = ParseSeconds(mc2[0].Groups[2].Value);
+                            n = ParseSeconds(mc2[0].Groups[1].Value);
                             // For 45 of 90 seconds this gives 50. Before any duration line sumTime
                             // is 0, and float division then yields infinity or NaN instead of
                             // throwing.
@@ -163,10 +163,8 @@ namespace Common.ffmpeg
 
         private static long ParseSeconds(object o)
         {
-            // Prefixes a fixed date so a time such as "00:01:30.50" parses as a DateTime.
-            o = "2020-02-21 " + o;
-            var time = Convert.ToDateTime(o);
-            return NewC.ConvertDateTimeInt(time.AddHours(8));
+            // A time such as "00:01:30.50" gives 90 seconds.
+            return (long)TimeSpan.Parse(o.ToString()).TotalSeconds;
         }
     }
 }

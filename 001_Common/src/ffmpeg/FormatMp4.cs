@@ -113,7 +113,7 @@ namespace Common.ffmpeg
                     if (match.Count > 0)
                     {
                         //08:39:47.96
-                        time = StrToTime(match[0].Groups[2].ToString());
+                        time = StrToTime(match[0].Groups[1].ToString());
                         progress = (float)time / (float)totalDur * 100.0f;
                         progressStr = string.Format("{0}/{1}-{2}%", time, totalDur, progress); // 当前转换时长/总时长
                         if (match[0].ToString().Contains("end"))
@@ -151,9 +151,7 @@ namespace Common.ffmpeg
         }
         private long StrToTime(string str)
         {
-            str = "2019-01-01 " + str;
-            DateTime dt = Convert.ToDateTime(str);
-            return NewC.ConvertDateTimeInt(dt.AddHours(8));
+            return (long)TimeSpan.Parse(str).TotalSeconds;
         }
     }
 }
