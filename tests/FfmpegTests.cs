@@ -49,6 +49,11 @@ namespace Tests
             return Run("ffprobe", "-v error -show_entries stream=codec_type -of csv=p=0 \"" + path + "\"").Replace("\n", " ").Trim();
         }
 
+        private static double Duration(string path)
+        {
+            return double.Parse(Run("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + path + "\""), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private static void Wait(Func<bool> isComplete)
         {
             Stopwatch watch = Stopwatch.StartNew();
@@ -78,7 +83,16 @@ namespace Tests
             Wait(() => job.isComplete);
             Assert.False(job.isError, job.errStr);
             Assert.Equal("video audio", Streams(save));
+            Assert.InRange(Duration(save), 1.8, 2.2);
             Assert.False(File.Exists(parts[0]) || File.Exists(parts[1]));
+
+            string list = Path.Combine(dir, "list.txt");
+            File.WriteAllText(list, "file '" + Make("p3.mp4", true, true) + "'\nfile '" + Make("p4.mp4", true, true) + "'\n");
+            job = new MergeVideo(list, Path.Combine(dir, "out", "fromlist.mp4"), 10);
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.False(job.isError, job.errStr);
+            Assert.InRange(Duration(Path.Combine(dir, "out", "fromlist.mp4")), 1.8, 2.2);
         }
 
         [Fact]
