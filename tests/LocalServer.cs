@@ -13,6 +13,8 @@ namespace Tests
     public sealed class LocalServer : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
+        private readonly Thread thread;
+        private volatile bool stopped;
         public readonly string Url;
 
         public LocalServer(Func<HttpListenerRequest, string, byte[]> handler)
@@ -20,20 +22,15 @@ namespace Tests
             Url = "http://127.0.0.1:" + FreePort() + "/";
             listener.Prefixes.Add(Url);
             listener.Start();
-            new Thread(() =>
+            thread = new Thread(() =>
             {
-                while (listener.IsListening)
+                while (!stopped)
                 {
                     try
                     {
                         HttpListenerContext context = listener.GetContext();
                         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                         byte[] answer = handler(context.Request, body);
-                        if (answer == null)
-                        {
-                            context.Response.StatusCode = 404;
-                            answer = new byte[0];
-                        }
                         context.Response.ContentLength64 = answer.Length;
                         context.Response.OutputStream.Write(answer, 0, answer.Length);
                         context.Response.Close();
@@ -42,7 +39,8 @@ namespace Tests
                     {
                     }
                 }
-            }) { IsBackground = true }.Start();
+            }) { IsBackground = true };
+            thread.Start();
         }
 
         public static int FreePort()
@@ -61,7 +59,9 @@ namespace Tests
 
         public void Dispose()
         {
+            stopped = true;
             listener.Close();
+            thread.Join();
         }
     }
 }
