@@ -45,7 +45,7 @@ namespace Example
             if (files.Count == 0) return 0;
 
             string merged = Path.Combine(PublicConfig.DownloadDir, "merged" + Path.GetExtension(files[0]));
-            MergeVideo job = new MergeVideo(files, merged);
+            MergeVideo job = new MergeVideo(files.Select(Path.GetFullPath).ToList(), merged);
             job.Start();
             while (!job.isComplete) Thread.Sleep(100);
             Console.WriteLine(job.isError ? "merge failed: " + job.errStr : "merged: " + merged);
