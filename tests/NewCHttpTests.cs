@@ -2,6 +2,10 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Common;
 using Xunit;
 
@@ -57,6 +61,45 @@ namespace Tests
                 Assert.Single(Directory.GetFiles(Path.GetDirectoryName(path)));
                 Assert.Equal(25000L, NewC.GetFileLength(server.Url + "length.bin"));
             }
+        }
+
+        [Fact]
+        public void DownFileRetriesABrokenDownloadAndKeepsOnlyTheNewBody()
+        {
+            byte[] content = new byte[25000];
+            new Random(2).NextBytes(content);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Thread server = new Thread(() =>
+            {
+                // The first answer breaks off after one chunk of 10000 bytes, without the last chunk.
+                foreach (int sent in new[] { 10000, 25000 })
+                {
+                    try
+                    {
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            StreamReader reader = new StreamReader(stream);
+                            while (reader.ReadLine() != "") { }
+                            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\nConnection: close\r\n\r\n" + sent.ToString("x") + "\r\n");
+                            stream.Write(head, 0, head.Length);
+                            stream.Write(content, 0, sent);
+                            byte[] tail = Encoding.ASCII.GetBytes(sent < content.Length ? "\r\n" : "\r\n0\r\n\r\n");
+                            stream.Write(tail, 0, tail.Length);
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }) { IsBackground = true };
+            server.Start();
+            string path = Path.Combine(TempDir.Create(), "file.bin");
+            NewC.DownFile("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/file.bin", path, 1);
+            listener.Stop();
+            Assert.Equal(content, File.ReadAllBytes(path));
+            Assert.Single(Directory.GetFiles(Path.GetDirectoryName(path)));
         }
 
         [Fact]

@@ -364,10 +364,11 @@ namespace Common
 					httpWebRequest.CookieContainer = new CookieContainer();
 					httpWebRequest.ReadWriteTimeout = 120000;
 					HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+					FileStream fileStream = null;
 					try
 					{
 						string tempPath = filePath + GetText(26042);
-						FileStream fileStream = new FileStream(tempPath, !File.Exists(tempPath) ? FileMode.Create : FileMode.Append);
+						fileStream = new FileStream(tempPath, FileMode.Create);
 						Stream stream = httpWebResponse.GetResponseStream();
 						int bufferSize = 10240;
 						byte[] array = new byte[bufferSize];
@@ -390,6 +391,10 @@ namespace Common
 					}
 					finally
 					{
+						if (fileStream != null)
+						{
+							fileStream.Close();
+						}
 						if (httpWebResponse != null)
 						{
 							((IDisposable)httpWebResponse).Dispose();
