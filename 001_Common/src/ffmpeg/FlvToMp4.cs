@@ -78,6 +78,8 @@ namespace Common.ffmpeg
                 t1.Start();
 
                 RunCmd.WaitForExit();
+                // A failed conversion ends as an error and keeps the list file.
+                if (RunCmd.ExitCode != 0) throw new Exception("ffmpeg exit code " + RunCmd.ExitCode);
                 RunCmd.Close();
                 ExitLoop();
             }
