@@ -123,12 +123,20 @@ namespace Tests
             Assert.False(File.Exists(list));
             long seconds = long.Parse(Regex.Match(job.progressStr, @"\d+").Value);
             Assert.InRange(seconds, 1, 2);
+
+            string missing = Path.Combine(dir, "missing.txt");
+            File.WriteAllText(missing, "file '" + Path.Combine(dir, "none.flv") + "'\n");
+            job = new FlvToMp4(missing);
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.True(job.isError);
+            Assert.True(File.Exists(missing));
         }
 
         [Fact]
         public void FormatMp4RemuxesInPlaceAndCountsSecondsOfTheInput()
         {
-            string path = Make("f.mp4", true, true, 2);
+            string path = Make("f 1.mp4", true, true, 2);
             PublicConfig.FFMPEGFilePath = SlowFfmpeg();
             FormatMp4 job = new FormatMp4(path);
             job.Start();
@@ -139,6 +147,14 @@ namespace Tests
             Match progress = Regex.Match(job.progressStr, @"^(\d+)/(\d+)-");
             Assert.InRange(long.Parse(progress.Groups[1].Value), 1, 2);
             Assert.Equal("2", progress.Groups[2].Value);
+
+            File.WriteAllText(path, "no media");
+            job = new FormatMp4(path);
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.True(job.isError);
+            Assert.Equal("no media", File.ReadAllText(path));
+            Assert.False(File.Exists(path + ".tmp"));
         }
 
         [Fact]
@@ -154,6 +170,7 @@ namespace Tests
             format.Start();
             Wait(() => merge.isComplete && convert.isComplete && format.isComplete);
             Assert.True(merge.isError && convert.isError && format.isError);
+            Assert.True(File.Exists(video));
             Assert.NotEqual("", merge.errStr);
             Assert.NotEqual("", convert.errStr);
             Assert.NotEqual("", format.errStr);

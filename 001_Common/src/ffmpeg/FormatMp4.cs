@@ -62,11 +62,11 @@ namespace Common.ffmpeg
 
                 // The audio and video streams are copied without re-encoding. The -y flag
                 // overwrites the output without prompting, since no console is attached to answer.
-                process.StartInfo.Arguments = (string.Concat(new string[] { "-i ",
+                process.StartInfo.Arguments = (string.Concat(new string[] { "-i \"",
                     tmpFile,
-                    " -acodec copy -vcodec copy -y ",
+                    "\" -acodec copy -vcodec copy -y \"",
                     fromFile,
-                    "" }));
+                    "\"" }));
 
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.CreateNoWindow = true;
@@ -83,11 +83,24 @@ namespace Common.ffmpeg
                 // Cleanup runs only after the process exits, so the temp file is no longer in use
                 // when it is moved or deleted.
                 process.WaitForExit();
+                if (process.ExitCode != 0) throw new Exception("ffmpeg exit code " + process.ExitCode);
                 process.Close();
                 ExitComplete();
             }
             catch (Exception e)
             {
+                // The source is moved back from the temp file, over any output the converter left.
+                try
+                {
+                    if (File.Exists(tmpFile))
+                    {
+                        File.Delete(fromFile);
+                        File.Move(tmpFile, fromFile);
+                    }
+                }
+                catch
+                {
+                }
                 isComplete = isError = true;
                 errStr = e.Message;
             }
