@@ -65,12 +65,12 @@ namespace Tests
         }
 
         /// <summary>Runs ffmpeg, then waits a second, so the job reads all of ffmpeg's lines.</summary>
-        private string SlowFfmpeg()
+        private string SlowFfmpeg(string script = "ffmpeg \"$@\"; s=$?; sleep 1; exit $s")
         {
-            string script = Path.Combine(dir, "slow-ffmpeg");
-            File.WriteAllText(script, "#!/bin/sh\nffmpeg \"$@\"; s=$?; sleep 1; exit $s\n");
-            Run("chmod", "+x \"" + script + "\"");
-            return script;
+            string path = Path.Combine(dir, "slow-ffmpeg");
+            File.WriteAllText(path, "#!/bin/sh\n" + script + "\n");
+            Run("chmod", "+x \"" + path + "\"");
+            return path;
         }
 
         [Fact]
@@ -93,6 +93,13 @@ namespace Tests
             Wait(() => job.isComplete);
             Assert.False(job.isError, job.errStr);
             Assert.InRange(Duration(Path.Combine(dir, "out", "fromlist.mp4")), 1.8, 2.2);
+
+            // A folder stands at the save path, so the merged file cannot be moved there.
+            Directory.CreateDirectory(Path.Combine(dir, "out", "taken.mp4"));
+            job = new MergeVideo(list, Path.Combine(dir, "out", "taken.mp4"), 10);
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.True(job.isError);
         }
 
         [Fact]
@@ -100,6 +107,8 @@ namespace Tests
         {
             List<string> files = new List<string> { Make("v.mp4", true, false), Make("a.m4a", false, true) };
             string save = Path.Combine(dir, "va.mp4");
+            // The summary line comes a second before the merge has written anything.
+            PublicConfig.FFMPEGFilePath = SlowFfmpeg("echo 'video:1kB audio:1kB' >&2; sleep 1; exec ffmpeg \"$@\"");
             MergeVideo job = new MergeVideo(files, save, true);
             job.Start();
             Wait(() => job.isComplete);

@@ -43,7 +43,7 @@ namespace Common.ffmpeg
             _files = new List<string>();
             this._saveFilePath = _saveFilePath;
             _file = _fromFilePath;
-            _saveTmpFilePath = Path.GetDirectoryName(this._saveFilePath) + PublicConfig.Random + "tmp" + Path.GetExtension(this._saveFilePath);
+            _saveTmpFilePath = Path.GetDirectoryName(this._saveFilePath) + PublicConfig.FM + PublicConfig.Random + "tmp" + Path.GetExtension(this._saveFilePath);
             isComplete = false;
             errStr = "";
             progressStr = "";
@@ -163,6 +163,7 @@ namespace Common.ffmpeg
                 thread.IsBackground = true;
                 thread.Start();
                 process.WaitForExit();
+                if (process.ExitCode != 0) throw new Exception("ffmpeg exit code " + process.ExitCode);
                 process.Close();
                 Finish();
             }
@@ -184,7 +185,7 @@ namespace Common.ffmpeg
                 {
                     cmd += " -i " + QuoteArgument(item) + " ";
                 }
-                cmd += " -c copy " + QuoteArgument(_saveTmpFilePath);
+                cmd += " -c copy -y " + QuoteArgument(_saveTmpFilePath);
                 try
                 {
                     process.StartInfo.FileName = _ffmpegPath;
@@ -197,12 +198,14 @@ namespace Common.ffmpeg
                     thread.IsBackground = true;
                     thread.Start();
                     process.WaitForExit();
+                    int exitCode = process.ExitCode;
                     process.Close();
                     if (new FileInfo(_saveTmpFilePath).Length == 0 && x0 < 5)
                     {
                         x0++;
                         continue;
                     }
+                    if (exitCode != 0) throw new Exception("ffmpeg exit code " + exitCode);
                     Finish();
                 }
                 catch (Exception e)
@@ -221,11 +224,12 @@ namespace Common.ffmpeg
                 try
                 {
                     string outStr = process.StandardError.ReadLine();
-                    MatchCollection mc = Regex.Matches(outStr.ToLower(), @"time=(\d+:\d+:\d+)");
+                    // Progress counts the output's kB, from a progress line or the summary line;
+                    // the job finishes only once the merge process has exited.
+                    MatchCollection mc = Regex.Matches(outStr.ToLower(), @"size=\s*(\d+)kb time=");
                     if (mc.Count == 0)
                     {
                         mc = Regex.Matches(outStr.ToLower(), @"video:(\d+)kb");
-                        if (mc.Count > 0) Finish();
                     }
                     if (mc.Count > 0)
                     {
@@ -236,7 +240,6 @@ namespace Common.ffmpeg
 #if DEBUG
                         Debug.WriteLine(progressStr);
 #endif
-                        if (mc[0].ToString().Contains("time=")) Finish();
                     }
                 }
                 catch
@@ -250,7 +253,6 @@ namespace Common.ffmpeg
         private void Finish()
         {
             if (isComplete) return;
-            isComplete = true;
             try
             {
                 if (File.Exists(_saveFilePath)) File.Delete(_saveFilePath);
@@ -263,12 +265,15 @@ namespace Common.ffmpeg
             }
             catch (Exception e)
             {
+                isError = true;
+                errStr = e.Message;
                 if (PublicConfig.Debug)
                 {
                     MessageBox.Show(e.ToString());
                 }
                 Thread.Sleep(1000);
             }
+            isComplete = true;
         }
 
     }
