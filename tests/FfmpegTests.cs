@@ -64,7 +64,7 @@ namespace Tests
             }
         }
 
-        /// <summary>Runs ffmpeg, then waits a second, so the job reads all of ffmpeg's lines.</summary>
+        /// <summary>A script in place of ffmpeg; by default it runs ffmpeg, then waits a second, so the job reads all of ffmpeg's lines.</summary>
         private string SlowFfmpeg(string script = "ffmpeg \"$@\"; s=$?; sleep 1; exit $s")
         {
             string path = Path.Combine(dir, "slow-ffmpeg");
@@ -164,6 +164,22 @@ namespace Tests
             Assert.True(job.isError);
             Assert.Equal("no media", File.ReadAllText(path));
             Assert.False(File.Exists(path + ".tmp"));
+        }
+
+        [Fact]
+        public void GenMp3FileEndsWhenTheConverterWritesMoreErrorOutputThanAPipeHoldsAndFailsWhenItFails()
+        {
+            PublicConfig.FFMPEGFilePath = SlowFfmpeg("head -c 200000 /dev/zero | tr '\\0' x >&2");
+            GenMp3File job = new GenMp3File(Path.Combine(dir, "s.mp4"), Path.Combine(dir, "s.mp3"));
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.False(job.isError, job.errStr);
+
+            PublicConfig.FFMPEGFilePath = SlowFfmpeg("exit 1");
+            job = new GenMp3File(Path.Combine(dir, "s.mp4"), Path.Combine(dir, "s.mp3"));
+            job.Start();
+            Wait(() => job.isComplete);
+            Assert.True(job.isError);
         }
 
         [Fact]

@@ -69,6 +69,7 @@ namespace Common.ffmpeg
 				// The encoder's standard error is drained on the progress thread while this thread
 				// blocks here until the process exits.
 				process.WaitForExit();
+				if (process.ExitCode != 0) throw new Exception("ffmpeg exit code " + process.ExitCode);
 				process.Close();
 				result = 0L;
 				flag = CheckResult(out result);
@@ -147,6 +148,9 @@ namespace Common.ffmpeg
 		{
 			string input;
 			MatchCollection matchCollection;
+			// A process of its own, so the progress reader, still looping on the encoder's
+			// process, does not take this output.
+			Process process = new Process();
 			try
 			{
 				process.StartInfo.FileName = ffmpegPath;
@@ -155,10 +159,10 @@ namespace Common.ffmpeg
 				process.StartInfo.CreateNoWindow = true;
 				process.StartInfo.RedirectStandardError = true;
 				process.Start();
-				process.WaitForExit();
-				// Standard error is read in full only after exit, so all of its duration text is
-				// available to the pattern match.
+				// Standard error is read to its end before waiting for exit, so a full pipe
+				// cannot block the probe, and all of its duration text reaches the pattern match.
 				input = process.StandardError.ReadToEnd();
+				process.WaitForExit();
 				matchCollection = Regex.Matches(input.ToLower(), GetString(91658));
 				long result = 0L;
 				if (matchCollection.Count > 0)
