@@ -110,7 +110,7 @@ namespace Common
 					string[] array3 = text.Split(new char[]
 					{
 						'='
-					});
+					}, 2);
 					if (!array3[0].Contains(GetText(25638)))
 					{
 						restRequest.AddCookie(array3[0].Trim(), array3[1].Trim());
@@ -142,7 +142,7 @@ namespace Common
 					string[] array3 = text.Split(new char[]
 					{
 						'='
-					});
+					}, 2);
 					restRequest.AddCookie(array3[0].Trim(), array3[1].Trim());
 				}
 				catch
@@ -327,7 +327,8 @@ namespace Common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SetLog(int Av, double P, int Type, string Data)
 		{
-			while (!PublicVar.IsExit)
+			// A log that cannot be written after ten tries a second apart is dropped.
+			for (int tries = 0; tries < 10 && !PublicVar.IsExit; tries++)
 			{
 				try
 				{
@@ -897,6 +898,12 @@ namespace Common
 			return result;
 		}
 
+		/// <summary>
+		/// 释放 GetHbitmap 创建的 GDI 位图句柄
+		/// </summary>
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ImageSource ChangeBitmapToImageSource(System.Drawing.Bitmap bitmap)
 		{
@@ -904,7 +911,14 @@ namespace Common
 			try
 			{
 				IntPtr intPtr = bitmap.GetHbitmap();
-				imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+				try
+				{
+					imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+				}
+				finally
+				{
+					DeleteObject(intPtr);
+				}
 			}
 			catch
 			{
@@ -917,9 +931,18 @@ namespace Common
 		public static ImageSource ChangeBitmapToImageSource(string filePath, bool delFile = true)
 		{
 			System.Drawing.Bitmap bitmap = System.Drawing.Image.FromFile(filePath) as System.Drawing.Bitmap;
-			IntPtr intPtr = bitmap.GetHbitmap();
-			ImageSource imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-			bitmap.Dispose();
+			IntPtr intPtr = IntPtr.Zero;
+			ImageSource imageSource;
+			try
+			{
+				intPtr = bitmap.GetHbitmap();
+				imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+			}
+			finally
+			{
+				DeleteObject(intPtr);
+				bitmap.Dispose();
+			}
 			if (delFile)
 			{
 				try
@@ -999,11 +1022,13 @@ namespace Common
 								graphics.FillEllipse(textureBrush, new Rectangle(Point.Empty, size));
 							}
 						}
+						image.Dispose();
 						result = bitmap;
 					}
 					else
 					{
 						Bitmap bitmap2 = new Bitmap(memoryStream);
+						image.Dispose();
 						result = bitmap2;
 					}
 				}
@@ -1047,9 +1072,12 @@ namespace Common
 					}
 				}
 				bitmap.Save(text);
+				bitmap.Dispose();
+				image.Dispose();
 				return text;
 			}
 			image.Save(text);
+			image.Dispose();
 			return text;
 		}
 
@@ -1122,7 +1150,7 @@ namespace Common
 				try
 				{
 					registryKey3.SetValue(text, 9999);
-					currentUser.Close();
+					registryKey3.Close();
 				}
 				catch (Exception ex)
 				{
