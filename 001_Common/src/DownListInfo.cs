@@ -87,10 +87,9 @@ namespace Common
                 {
                     _DownListInfoList[i] = Info;
                 }
+                // Saved under the lock, as in Del, so no other thread changes the list meanwhile.
+                Save();
             }
-            // Save runs outside the lock here, unlike in Del, so it serializes the list without
-            // holding objLock.
-            Save();
         }
         /// <summary>
         /// 删除一个任务

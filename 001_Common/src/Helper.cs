@@ -54,6 +54,7 @@ namespace Common
                 Pcs.Start();
                 // Blocks until the converter exits, so its output is complete on return.
                 Pcs.WaitForExit();
+                Pcs.Dispose();
             }
             catch
             {
