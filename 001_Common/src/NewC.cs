@@ -908,21 +908,19 @@ namespace Common
 		public static ImageSource ChangeBitmapToImageSource(System.Drawing.Bitmap bitmap)
 		{
 			ImageSource imageSource;
+			IntPtr intPtr = IntPtr.Zero;
 			try
 			{
-				IntPtr intPtr = bitmap.GetHbitmap();
-				try
-				{
-					imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-				}
-				finally
-				{
-					DeleteObject(intPtr);
-				}
+				intPtr = bitmap.GetHbitmap();
+				imageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(intPtr, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 			}
 			catch
 			{
 				imageSource = null;
+			}
+			finally
+			{
+				DeleteObject(intPtr);
 			}
 			return imageSource;
 		}
