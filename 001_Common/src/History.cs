@@ -18,7 +18,7 @@ namespace Common
         {
             try
             {
-                string key = String.Format(Resources.Version, type, av);
+                string key = String.Format(Resources.HistoryKeyFormat, type, av);
                 if (PublicVar.Histroy.ContainsKey(key))
                 {
                     PublicVar.Histroy[key] = value;

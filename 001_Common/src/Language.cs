@@ -20,7 +20,7 @@ namespace Common
         private static Dictionary<string, string> Zh_hk;
         private static Dictionary<string, string> Ja_jp;
         private static Dictionary<string, string> Zh_tw;
-        private static Dictionary<string, Dictionary<string, string>> We;
+        private static Dictionary<string, Dictionary<string, string>> Tables;
         private static bool IsInit;
 
         /// <summary>
@@ -41,14 +41,14 @@ namespace Common
                 if (IsInit) AddLanguageList();
                 // An unknown selected language falls back to the default table; a key missing
                 // there throws and yields an empty string.
-                if (!We.ContainsKey(PublicConfig.Language))
+                if (!Tables.ContainsKey(PublicConfig.Language))
                 {
-                    return We[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
+                    return Tables[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
                 }
                 // A key absent from the selected language falls through to the fallback table
                 // rather than returning empty.
-                if (We[PublicConfig.Language].ContainsKey(Key)) return We[PublicConfig.Language][Key].Replace(Resources.Backslash_n, Environment.NewLine);
-                return We[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
+                if (Tables[PublicConfig.Language].ContainsKey(Key)) return Tables[PublicConfig.Language][Key].Replace(Resources.Backslash_n, Environment.NewLine);
+                return Tables[Resources.lang__zh_cn][Key].Replace(Resources.Backslash_n, Environment.NewLine);
             }
             catch
             {
@@ -86,16 +86,16 @@ namespace Common
                             string Json = System.IO.File.ReadAllText(item.FullName, Encoding.UTF8);
                             // For a built-in language only keys already present are replaced, so a
                             // user file cannot add new keys to it.
-                            if (We.ContainsKey(Name))
+                            if (Tables.ContainsKey(Name))
                             {
-                                Dictionary<string, string> eng = JsonToDictionary.JsonToObject<Dictionary<string, string>>(Json);
-                                foreach (var v in eng.Keys)
+                                Dictionary<string, string> userTable = JsonToDictionary.JsonToObject<Dictionary<string, string>>(Json);
+                                foreach (var v in userTable.Keys)
                                 {
-                                    if (!We[Name].ContainsKey(v)) continue;
-                                    We[Name][v] = eng[v];
+                                    if (!Tables[Name].ContainsKey(v)) continue;
+                                    Tables[Name][v] = userTable[v];
                                 }
                             }
-                            else We.Add(Name, JsonToDictionary.JsonToObject<Dictionary<string, string>>(Json));
+                            else Tables.Add(Name, JsonToDictionary.JsonToObject<Dictionary<string, string>>(Json));
                         }
                         catch
                         {
@@ -103,12 +103,12 @@ namespace Common
                     }
                     // Only the fallback table is written out, with line breaks escaped so the
                     // template stays single-line per entry.
-                    foreach (var item in We.Keys)
+                    foreach (var item in Tables.Keys)
                     {
                         if (item != Resources.lang__zh_cn) continue;
-                        string Json = JsonToDictionary.ObjectToJson(We[item]);
-                        Json = Json.Replace(Environment.NewLine, Resources.Backslash_n_View_r_Backslash_n);
-                        System.IO.File.WriteAllText(PublicConfig.LanguageDir + Resources.CLashF + item + Resources.lang, Json, Encoding.UTF8);
+                        string Json = JsonToDictionary.ObjectToJson(Tables[item]);
+                        Json = Json.Replace(Environment.NewLine, Resources.Backslash_n_Backslash_r_Backslash_n);
+                        System.IO.File.WriteAllText(PublicConfig.LanguageDir + Resources.Slash + item + Resources.lang, Json, Encoding.UTF8);
                     }
                 }
             }
@@ -124,7 +124,7 @@ namespace Common
             Zh_hk = Common.lang.Zh_hk.Default;
             Ja_jp = Common.lang.Ja_jp.Default;
             Zh_tw = Common.lang.Zh_tw.Default;
-            We = new Dictionary<string, Dictionary<string, string>>
+            Tables = new Dictionary<string, Dictionary<string, string>>
             {
                 {Resources.lang__zh_cn    ,Zh_cn  } ,
                 {Resources.lang__zh_hk    ,Zh_hk  } ,
