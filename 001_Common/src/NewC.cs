@@ -107,13 +107,13 @@ namespace Common
 			{
 				try
 				{
-					string[] array3 = text.Split(new char[]
+					string[] pair = text.Split(new char[]
 					{
 						'='
 					}, 2);
-					if (!array3[0].Contains(GetText(25638)))
+					if (!pair[0].Contains(GetText(25638)))
 					{
-						restRequest.AddCookie(array3[0].Trim(), array3[1].Trim());
+						restRequest.AddCookie(pair[0].Trim(), pair[1].Trim());
 					}
 				}
 				catch
@@ -139,11 +139,11 @@ namespace Common
 			{
 				try
 				{
-					string[] array3 = text.Split(new char[]
+					string[] pair = text.Split(new char[]
 					{
 						'='
 					}, 2);
-					restRequest.AddCookie(array3[0].Trim(), array3[1].Trim());
+					restRequest.AddCookie(pair[0].Trim(), pair[1].Trim());
 				}
 				catch
 				{
@@ -375,11 +375,11 @@ namespace Common
 						byte[] array = new byte[bufferSize];
 						if (stream != null)
 						{
-							int num3 = stream.Read(array, 0, bufferSize);
-							while (num3 > 0)
+							int read = stream.Read(array, 0, bufferSize);
+							while (read > 0)
 							{
-								fileStream.Write(array, 0, num3);
-								num3 = stream.Read(array, 0, bufferSize);
+								fileStream.Write(array, 0, read);
+								read = stream.Read(array, 0, bufferSize);
 							}
 						}
 						fileStream.Close();
@@ -398,7 +398,7 @@ namespace Common
 						}
 						if (httpWebResponse != null)
 						{
-							((IDisposable)httpWebResponse).Dispose();
+							httpWebResponse.Dispose();
 						}
 					}
 					File.Copy(filePath + GetText(26042), filePath, true);
@@ -445,7 +445,7 @@ namespace Common
 				{
 					if (webResponse != null)
 					{
-						((IDisposable)webResponse).Dispose();
+						webResponse.Dispose();
 					}
 				}
 			}
@@ -468,8 +468,7 @@ namespace Common
 			TripleDESCryptoServiceProvider tripleDESCryptoServiceProvider = new TripleDESCryptoServiceProvider();
 			tripleDESCryptoServiceProvider.Key = MakeMD5(key);
 			tripleDESCryptoServiceProvider.Mode = CipherMode.ECB;
-			TripleDESCryptoServiceProvider tripleDESCryptoServiceProvider2 = tripleDESCryptoServiceProvider;
-			return tripleDESCryptoServiceProvider2.CreateEncryptor().TransformFinalBlock(original, 0, original.Length);
+			return tripleDESCryptoServiceProvider.CreateEncryptor().TransformFinalBlock(original, 0, original.Length);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -478,22 +477,21 @@ namespace Common
 			TripleDESCryptoServiceProvider tripleDESCryptoServiceProvider = new TripleDESCryptoServiceProvider();
 			tripleDESCryptoServiceProvider.Key = MakeMD5(key);
 			tripleDESCryptoServiceProvider.Mode = CipherMode.ECB;
-			TripleDESCryptoServiceProvider tripleDESCryptoServiceProvider2 = tripleDESCryptoServiceProvider;
-			return tripleDESCryptoServiceProvider2.CreateDecryptor().TransformFinalBlock(encrypted, 0, encrypted.Length);
+			return tripleDESCryptoServiceProvider.CreateDecryptor().TransformFinalBlock(encrypted, 0, encrypted.Length);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte[] Encrypt(byte[] original)
 		{
-			byte[] array = Encoding.Default.GetBytes(GetText(26090));
-			return Encrypt(original, array);
+			byte[] keyBytes = Encoding.Default.GetBytes(GetText(26090));
+			return Encrypt(original, keyBytes);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte[] Decrypt(byte[] encrypted)
 		{
-			byte[] array = Encoding.Default.GetBytes(GetText(26090));
-			return Decrypt(encrypted, array);
+			byte[] keyBytes = Encoding.Default.GetBytes(GetText(26090));
+			return Decrypt(encrypted, keyBytes);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -534,8 +532,8 @@ namespace Common
 			try
 			{
 				byte[] array = Encoding.Default.GetBytes(original);
-				byte[] array2 = Encoding.Default.GetBytes(key);
-				result = Convert.ToBase64String(Encrypt(array, array2));
+				byte[] keyBytes = Encoding.Default.GetBytes(key);
+				result = Convert.ToBase64String(Encrypt(array, keyBytes));
 			}
 			catch (Exception ex)
 			{
@@ -551,8 +549,8 @@ namespace Common
 			try
 			{
 				byte[] array = Convert.FromBase64String(encrypted);
-				byte[] encrypted2 = Encoding.Default.GetBytes(key);
-				result = encoding.GetString(Decrypt(array, encrypted2));
+				byte[] keyBytes = Encoding.Default.GetBytes(key);
+				result = encoding.GetString(Decrypt(array, keyBytes));
 			}
 			catch
 			{
@@ -695,10 +693,9 @@ namespace Common
 					registryKey4 = registryKey3.CreateSubKey(GetText(26408));
 				}
 				registryKey.SetValue(GetText(26426), "");
-				string text = Application.ExecutablePath;
 				if (registryKey4 != null)
 				{
-					registryKey4.SetValue("", GetText(25284) + text + GetText(26454));
+					registryKey4.SetValue("", GetText(25284) + Application.ExecutablePath + GetText(26454));
 				}
 				result = true;
 			}
@@ -877,7 +874,7 @@ namespace Common
 			{
 				if (fileStream != null)
 				{
-					((IDisposable)fileStream).Dispose();
+					fileStream.Dispose();
 				}
 			}
 		}
@@ -885,9 +882,8 @@ namespace Common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static object GetDicValue(Dictionary<string, object> dic, string key)
 		{
-			bool flag = dic.ContainsKey(key);
 			object result;
-			if (flag)
+			if (dic.ContainsKey(key))
 			{
 				result = dic[key];
 			}
@@ -1086,7 +1082,7 @@ namespace Common
 			{
 				str_HardDiskName = str_HardDiskName.Substring(0, 1);
 			}
-			long num = 2147483647L;
+			long num = int.MaxValue;
 			str_HardDiskName = str_HardDiskName.ToUpper() + GetText(26892);
 			foreach (DriveInfo driveInfo in DriveInfo.GetDrives())
 			{
@@ -1105,7 +1101,7 @@ namespace Common
 			{
 				str_HardDiskName = str_HardDiskName.Substring(0, 1);
 			}
-			long num = 2147483647L;
+			long num = int.MaxValue;
 			str_HardDiskName = str_HardDiskName.ToUpper() + GetText(26892);
 			foreach (DriveInfo driveInfo in DriveInfo.GetDrives())
 			{
@@ -1140,15 +1136,15 @@ namespace Common
 			{
 				string text = Process.GetCurrentProcess().ProcessName + GetText(26900);
 				RegistryKey currentUser = Registry.CurrentUser;
-				RegistryKey registryKey3 = currentUser.OpenSubKey(GetText(26912), RegistryKeyPermissionCheck.ReadWriteSubTree);
-				if (registryKey3 == null)
+				RegistryKey registryKey = currentUser.OpenSubKey(GetText(26912), RegistryKeyPermissionCheck.ReadWriteSubTree);
+				if (registryKey == null)
 				{
 					return;
 				}
 				try
 				{
-					registryKey3.SetValue(text, 9999);
-					registryKey3.Close();
+					registryKey.SetValue(text, 9999);
+					registryKey.Close();
 				}
 				catch (Exception ex)
 				{
