@@ -70,7 +70,7 @@ namespace Common.ffmpeg
                 // ffmpeg writes its duration and progress lines to standard error, so only that
                 // stream is redirected for GetInfo.
                 RunCmd.StartInfo.RedirectStandardError = true;
-                bool isStart = RunCmd.Start();
+                RunCmd.Start();
 
                 // Reading on a separate thread keeps the error pipe drained while this thread
                 // blocks in WaitForExit.

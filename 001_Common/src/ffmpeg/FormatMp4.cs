@@ -30,9 +30,7 @@ namespace Common.ffmpeg
 
             fromFile = _fromFilePath;
 
-            string tmp = _fromFilePath + ".tmp";
-
-            tmpFile = tmp;
+            tmpFile = _fromFilePath + ".tmp";
             if (File.Exists(tmpFile)) File.Delete(tmpFile);
             // The source is renamed first so the converter can write its output under the original
             // path. A leftover temp file from an earlier run is deleted before that, so the move
@@ -45,15 +43,15 @@ namespace Common.ffmpeg
         {
             StringBuilder param_str = new StringBuilder();
             foreach (String item in param) param_str.Append("\"" + item + "\" ");
-            return (param_str.ToString());
+            return param_str.ToString();
         }
         public void Start()
         {
-            Thread thread = new Thread(threadRun);
+            Thread thread = new Thread(Run);
             thread.IsBackground = true;
             thread.Start();
         }
-        private void threadRun()
+        private void Run()
         {
             NewC.CheckDownloadDir(fromFile);
             try
@@ -62,11 +60,11 @@ namespace Common.ffmpeg
 
                 // The audio and video streams are copied without re-encoding. The -y flag
                 // overwrites the output without prompting, since no console is attached to answer.
-                process.StartInfo.Arguments = (string.Concat(new string[] { "-i \"",
+                process.StartInfo.Arguments = string.Concat(new string[] { "-i \"",
                     tmpFile,
                     "\" -acodec copy -vcodec copy -y \"",
                     fromFile,
-                    "\"" }));
+                    "\"" });
 
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.CreateNoWindow = true;
@@ -76,7 +74,7 @@ namespace Common.ffmpeg
 
                 process.Start();
 
-                Thread thread2 = new Thread(threadRun2);
+                Thread thread2 = new Thread(ReadProgress);
                 thread2.IsBackground = true;
                 thread2.Start();
 
@@ -105,7 +103,7 @@ namespace Common.ffmpeg
                 errStr = e.Message;
             }
         }
-        private void threadRun2()
+        private void ReadProgress()
         {
             MatchCollection match;
             long time;

@@ -44,8 +44,6 @@ namespace Common.ffmpeg
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void Run()
 		{
-			long result = 0L;
-			bool flag = false;
 			// The target folder is prepared before the encoder starts writing the output.
 			NewC.CheckDownloadDir(targetPath);
 			try
@@ -71,11 +69,9 @@ namespace Common.ffmpeg
 				process.WaitForExit();
 				if (process.ExitCode != 0) throw new Exception("ffmpeg exit code " + process.ExitCode);
 				process.Close();
-				result = 0L;
-				flag = CheckResult(out result);
-				if (!flag)
+				if (!CheckResult(out long outputDuration))
 				{
-					errStr = Language.GetMsg(GetString(50094)).Replace(GetString(91894), totalDuration.ToString()).Replace(GetString(91918), result.ToString());
+					errStr = Language.GetMsg(GetString(50094)).Replace(GetString(91894), totalDuration.ToString()).Replace(GetString(91918), outputDuration.ToString());
 					isError = isComplete = true;
 				}
 				else
@@ -129,16 +125,16 @@ namespace Common.ffmpeg
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private bool CheckResult(out long o)
+		private bool CheckResult(out long duration)
 		{
 			// This runs the encoder a second time on the output file and reads the duration it
 			// reports.
-			o = GetOutputDuration();
-			if (o > 0 && totalDuration > 0)
+			duration = GetOutputDuration();
+			if (duration > 0 && totalDuration > 0)
 			{
 				// The output passes when its length is at least 70% of the source, so 70 of 100
 				// seconds passes and 69 fails.
-				return !((float)o / (float)totalDuration * 100f < 70f);
+				return !((float)duration / (float)totalDuration * 100f < 70f);
 			}
 			return true;
 		}

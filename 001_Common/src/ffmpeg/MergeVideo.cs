@@ -75,7 +75,7 @@ namespace Common.ffmpeg
             _file = "";
             _ffmpegPath = PublicConfig.FFMPEGFilePath;
             _length = 0;
-            process = new Process(); ;
+            process = new Process();
             this._videoAndAudio = _videoAndAudio;
             this._saveFilePath = _saveFilePath;
             this._files = _files;
@@ -85,7 +85,7 @@ namespace Common.ffmpeg
                 string path = PublicConfig.TempDir + PublicConfig.FM + PublicConfig.Random + "file.txt";
                 _file = path;
                 NewC.CheckDownloadDir(path);
-                File.WriteAllText(path, Int2String(_files));
+                File.WriteAllText(path, ConcatList(_files));
             }
             foreach (var item in _files)
             {
@@ -98,12 +98,12 @@ namespace Common.ffmpeg
         /// </summary>
         /// <param name="o"></param>
         /// <returns></returns>
-        private string Int2String(List<string> o)
+        private string ConcatList(List<string> o)
         {
             StringBuilder sb = new StringBuilder();
-            foreach (var intItem in o)
+            foreach (var item in o)
             {
-                sb.Append("file '" + intItem.Replace("'", @"'\''") + "'" + Environment.NewLine);
+                sb.Append("file '" + item.Replace("'", @"'\''") + "'" + Environment.NewLine);
             }
             return sb.ToString();
         }
@@ -176,7 +176,7 @@ namespace Common.ffmpeg
 
         private void MergeVideoAndAudio()
         {
-            int x0 = 0;
+            int retries = 0;
             while (true)
             {
                 NewC.CheckDownloadDir(_saveFilePath);
@@ -200,9 +200,9 @@ namespace Common.ffmpeg
                     process.WaitForExit();
                     int exitCode = process.ExitCode;
                     process.Close();
-                    if (new FileInfo(_saveTmpFilePath).Length == 0 && x0 < 5)
+                    if (new FileInfo(_saveTmpFilePath).Length == 0 && retries < 5)
                     {
-                        x0++;
+                        retries++;
                         continue;
                     }
                     if (exitCode != 0) throw new Exception("ffmpeg exit code " + exitCode);
@@ -233,10 +233,10 @@ namespace Common.ffmpeg
                     }
                     if (mc.Count > 0)
                     {
-                        long t1 = Convert.ToInt64(mc[0].Groups[1].Value);
-                        progress = (float)t1 / (float)_length * 100f;
+                        long sizeKb = Convert.ToInt64(mc[0].Groups[1].Value);
+                        progress = (float)sizeKb / (float)_length * 100f;
                         if (progress > 100f) progress = 100f;
-                        progressStr = string.Format("{0}k/{1}k {2:F}%", t1, _length, progress);
+                        progressStr = string.Format("{0}k/{1}k {2:F}%", sizeKb, _length, progress);
 #if DEBUG
                         Debug.WriteLine(progressStr);
 #endif
