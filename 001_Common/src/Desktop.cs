@@ -2,14 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Runtime.CompilerServices;
-
-#region IWshRuntimeLibrary
 using IWshRuntimeLibrary;
-#endregion
-
-#region System.Environment
-using SpecialFolder = System.Environment.SpecialFolder;
-#endregion
 
 namespace Common
 {
@@ -39,7 +32,7 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveShortCut()
         {
-            var dir = Environment.GetFolderPath(SpecialFolder.Desktop);
+            var dir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
             // File.Delete does nothing when the shortcut is already gone.
             File.Delete(dir + this.scname);

@@ -125,7 +125,7 @@ namespace Common
         {
             try
             {
-                string str = (string)JsonToDictionary.ObjectToJson(_DownListInfoList);//将列表转化为json格式数据
+                string str = JsonToDictionary.ObjectToJson(_DownListInfoList);//将列表转化为json格式数据
                 // The whole file is replaced on each save; write errors are ignored, so the file
                 // can lag behind memory.
                 File.WriteAllText(PublicConfig.DownInfoPath, str, Encoding.UTF8);//进行保存
