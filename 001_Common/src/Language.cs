@@ -2,7 +2,6 @@ using Common.lang;
 using Common.Properties;
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
